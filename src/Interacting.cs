@@ -140,9 +140,10 @@ public class Interacting : MonoBehaviour
 
     /// <summary>
     /// Starts a narration (type 0) or item pop-up (type 2) and locks player input; hasTimer is not
-    /// read. For type 2 the string is an item code from "1" to "19".
+    /// read. For type 2 the string is an item code from "1" to "19". Without a message it only
+    /// freezes the player.
     /// </summary>
-    public void PlayerCutscene(bool hasTimer, string isThinking, int cutsceneType)
+    public void PlayerCutscene(bool hasTimer, string isThinking = null, int cutsceneType = 0)
     {
         player.isInteracting = true;
         player.GetComponent<Animator>().SetInteger("animationState", 0);
@@ -243,6 +244,14 @@ public class Interacting : MonoBehaviour
         }
         // Sets a 0.5 second guard before a click can dismiss this cutscene.
         itemTimer = 0.5f;
+    }
+
+    /// <summary>
+    /// A character's narration; every emotion shows as a plain narration.
+    /// </summary>
+    public void PlayerCutscene(bool hasTimer, string isThinking, CharacterCommon.Emotion emotion)
+    {
+        PlayerCutscene(hasTimer, isThinking, 0);
     }
 
     /// <summary>

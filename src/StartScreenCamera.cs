@@ -34,8 +34,7 @@ public class StartScreenCamera : MonoBehaviour
     private void SelectRandom()
     {
         
-        // The int Range excludes its upper bound, so index 7 (room 42) is never chosen.
-        randomSelected = Random.Range(0, cameraRooms.Length - 1);
+        randomSelected = Random.Range(0, cameraRooms.Length);
         bool unique = true;
         // Retries until the pick differs from the last three; prevSelected starts at zeros, so
         // index 0 is first blocked until shifted out.

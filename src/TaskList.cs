@@ -30,7 +30,7 @@ public class TaskList : MonoBehaviour
     void TaskUpdate()
     {
         // Day One
-        if (gameState.missionState == GameState.MissionState.nothing)
+        if (gameState.missionState == GameState.MissionState.mIntro)
         {
             taskText.text = taskInfo[0];
         }
