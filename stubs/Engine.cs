@@ -23,6 +23,7 @@ namespace UnityEngine
         /// <summary>One frame of dt seconds.</summary>
         public static void Frame(float dt = 1f / 60)
         {
+            // What the host destroyed between frames goes first.
             DestroyDue();
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
@@ -153,10 +154,6 @@ namespace UnityEngine
             {
                 objects.Remove(go);
                 foreach (Component c in go.components) c.destroyed = true;
-            }
-            else if (obj is Component c)
-            {
-                c.gameObject.components.Remove(c);
             }
         }
 

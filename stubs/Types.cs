@@ -54,7 +54,7 @@ namespace UnityEngine
         public static float time;
     }
 
-    public enum KeyCode { None, Escape, Equals, Minus, LeftShift }
+    public enum KeyCode { Escape, Equals, Minus, LeftShift }
 
     /// <summary>What the player does in this frame; the host sets it.</summary>
     public static class Input
@@ -71,9 +71,9 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
 
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { Auto }
 
     public static class Cursor
     {
