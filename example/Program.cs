@@ -43,10 +43,11 @@ while ((line = Console.ReadLine()) != null)
 /// </summary>
 public static class Office
 {
-    public static GameObject Make(string name, string tag = "Untagged", float x = 0, float y = -2.31f)
+    /// <summary>An object on the first floor, at y = -14.31 + 12.</summary>
+    public static GameObject Make(string name, string tag = "Untagged", float x = 0)
     {
         GameObject o = new GameObject(name) { tag = tag };
-        o.transform.position = new Vector3(x, y, 0);
+        o.transform.position = new Vector3(x, -2.31f, 0);
         return o;
     }
 
