@@ -90,7 +90,7 @@ namespace UnityEngine
     /// <summary>Orthographic, one world unit to a screen unit, the screen's origin on the camera.</summary>
     public class Camera : Behaviour
     {
-        public static Camera main => Engine.objects.Where(o => o.activeSelf && o.tag == "MainCamera")
+        public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera")
             .Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
 
         public Vector3 ScreenToWorldPoint(Vector3 p) => new Vector3(p.x + transform.position.x, p.y + transform.position.y, p.z + transform.position.z);
