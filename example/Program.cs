@@ -11,6 +11,8 @@ using Cinemachine;
 Office.Build();
 Engine.Frame();
 Console.WriteLine(Office.Show());
+// The office is this example's only scene: once a load destroys it, the example says which loaded and ends.
+GameObject office = GameObject.Find("LevelManager");
 string line;
 while ((line = Console.ReadLine()) != null)
 {
@@ -35,6 +37,11 @@ while ((line = Console.ReadLine()) != null)
     }
     else
         Console.WriteLine("Commands: click [NAME], key KEYCODE, wait SECONDS, send NAME METHOD.");
+    if (!office)
+    {
+        Console.WriteLine("scene: " + SceneManager.GetActiveScene().buildIndex);
+        return;
+    }
     Console.WriteLine(Office.Show());
 }
 
@@ -198,7 +205,7 @@ public static class Office
         return ui;
     }
 
-    /// <summary>What a player would see: the narration or NPC line, an item, the task and the state.</summary>
+    /// <summary>What a player would see: the narration or NPC line, an item, open panels, the fade, the task and the state.</summary>
     public static string Show()
     {
         Interacting ui = GameObject.Find("LevelManager").GetComponent<Interacting>();
@@ -212,6 +219,8 @@ public static class Office
         foreach (GameObject panel in new[] { ui.pauseUI, ui.taskUI, ui.quitConfirmationUI, ui.elevatorUI })
             if (panel.activeSelf)
                 seen += "open: " + panel.name + "\n";
+        if (ui.fadeTransition.activeSelf && ui.fadeTransition.GetComponent<Animator>().GetBool("isFadeBlack"))
+            seen += "fade: black\n";
         return seen + "task: " + GameObject.Find("TaskText").GetComponent<Text>().text
             + "\nstate: " + ui.GetComponent<GameState>().missionState;
     }
