@@ -1141,8 +1141,9 @@ public class NpcInteract : MonoBehaviour
                 // Can skip dialogue ahead, moves text position, once you hit the timer
                 if (Input.GetMouseButtonDown(0))
                 {
-                    // The array is picked from missionState alone, not from the NPC. A state set
-                    // by Interact (as at 515) decides which lines the following clicks show.
+                    // The array is picked from missionState, and between the party quests from the
+                    // NPC as Interact picks it. A state set by Interact (as for cPartyQuest) decides
+                    // which lines the following clicks show.
                     if(gameState.missionState == GameState.MissionState.mIntro)
                     {
                         // dialogue that's being used based on character
@@ -1280,9 +1281,26 @@ public class NpcInteract : MonoBehaviour
                     {
                         InitiateConvo(mPartyIntro);
                     }
-                    else if (gameState.missionState == GameState.MissionState.mPartyIntroRepeat)
+                    else if (gameState.missionState == GameState.MissionState.mPartyIntroRepeat || gameState.missionState == GameState.MissionState.cPartyQuestEnd || gameState.missionState == GameState.MissionState.jPartyQuestEnd || gameState.missionState == GameState.MissionState.dPartyQuestEnd)
                     {
-                        InitiateConvo(mPartyIntroRepeat);
+                        // As in Interact: a coworker here has finished their party quest and goes on
+                        // in its end lines; Margaret and the Boss in mPartyIntroRepeat.
+                        if (npcName == NpcName.charles)
+                        {
+                            InitiateConvo(cPartyQuestEnd);
+                        }
+                        else if (npcName == NpcName.junior)
+                        {
+                            InitiateConvo(jPartyQuestEnd);
+                        }
+                        else if (npcName == NpcName.dolores)
+                        {
+                            InitiateConvo(dPartyQuestEnd);
+                        }
+                        else
+                        {
+                            InitiateConvo(mPartyIntroRepeat);
+                        }
                     }
                     else if (gameState.missionState == GameState.MissionState.cPartyQuest)
                     {

@@ -29,9 +29,9 @@ public class PlayerMovement : MonoBehaviour
         // zero, so FixedUpdate stops the body.
         if (!isInteracting && playerAnim.GetInteger("animationState") != 3)
         {
-            // Raw axis gives -1, 0 or 1; at 60 fps this is 8000 * 1/60, about 133 force units per
-            // frame.
-            horizontalForce = Input.GetAxisRaw("Horizontal") * speed * Time.deltaTime;
+            // Raw axis gives -1, 0 or 1; the force is for one physics step, 8000 * fixedDeltaTime,
+            // so it does not change with the frame rate.
+            horizontalForce = Input.GetAxisRaw("Horizontal") * speed * Time.fixedDeltaTime;
 
             if (horizontalForce > 0 )
             {
@@ -67,26 +67,25 @@ public class PlayerMovement : MonoBehaviour
     }
 
     /// <summary>
-    /// Force is built in Update and consumed here, then cleared so it is applied at most once per
-    /// physics step.
+    /// Force is built in Update and applied here at each physics step until the next Update
+    /// builds it again.
     /// </summary>
     void FixedUpdate()
     {
         //stops x movement if force is 0
         if(force == Vector2.zero)
         {
-            // Zeroing the whole vector also clears vertical velocity, not only x.
-            rb.velocity = Vector2.zero;
+            rb.velocity = new Vector2(0, rb.velocity.y);
         }
 
         //stops x movement if the player is moving to the left and the user is pressing to the right or vice versa
         if (force.x < 0 && rb.velocity.x > 0)
         {
-            rb.velocity = Vector2.zero;
+            rb.velocity = new Vector2(0, rb.velocity.y);
         }
         else if (force.x > 0 && rb.velocity.x < 0)
         {
-            rb.velocity = Vector2.zero;
+            rb.velocity = new Vector2(0, rb.velocity.y);
         }
 
         //if the velocity does not exceed the max velocity it goes forward
@@ -105,7 +104,6 @@ public class PlayerMovement : MonoBehaviour
              // +maxVelocity even with no input.
              rb.velocity = new Vector2(maxVelocity, rb.velocity.y);
         }
-        force = Vector2.zero;
     }
 
     /// <summary>

@@ -60,7 +60,7 @@ namespace UnityEngine
 
         internal void Step()
         {
-            float dt = Time.deltaTime;
+            float dt = Time.fixedDeltaTime;
             velocity = new Vector2(velocity.x + force.x * dt, velocity.y + force.y * dt);
             Vector3 p = transform.position;
             transform.position = new Vector3(p.x + velocity.x * dt, p.y + velocity.y * dt, p.z);

@@ -18,6 +18,7 @@ namespace UnityEngine
         static readonly List<(Object target, float due)> destroys = new List<(Object, float)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static GameObject clicked, pointed, lastPointed;
+        static float physicsTime;
         static bool click;
 
         /// <summary>One frame of dt seconds.</summary>
@@ -35,8 +36,12 @@ namespace UnityEngine
                     Call(b, "Start", null);
                 }
             }
-            foreach (MonoBehaviour b in Running()) if (b.started && Runs(b)) Call(b, "FixedUpdate", null);
-            foreach (Rigidbody2D rb in Object.FindObjectsOfType<Rigidbody2D>()) rb.Step();
+            // Physics runs in steps of fixedDeltaTime: none, one or several in a frame, as time passed.
+            for (; physicsTime + Time.fixedDeltaTime <= Time.time; physicsTime += Time.fixedDeltaTime)
+            {
+                foreach (MonoBehaviour b in Running()) if (b.started && Runs(b)) Call(b, "FixedUpdate", null);
+                foreach (Rigidbody2D rb in Object.FindObjectsOfType<Rigidbody2D>()) rb.Step();
+            }
 
             Input.mouseDown = click;
             if (pointed != lastPointed)
@@ -97,7 +102,7 @@ namespace UnityEngine
             destroys.Clear();
             clicked = pointed = lastPointed = null;
             click = false;
-            Time.time = Time.deltaTime = 0;
+            Time.time = Time.deltaTime = physicsTime = 0;
             Time.timeScale = 1;
             Input.horizontal = 0;
             Input.mousePosition = default;

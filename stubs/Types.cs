@@ -49,6 +49,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime;
+        public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1;
         /// <summary>Scaled seconds since the reset.</summary>
         public static float time;

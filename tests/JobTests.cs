@@ -154,6 +154,12 @@ public class JobTests : GameTest
         Engine.Wait(0.5f);
         Assert.Equal(x, player.transform.position.x);
         Assert.Equal(0, body.velocity.x);
+
+        // At 30 frames a second most frames run two physics steps; each keeps the frame's force.
+        movement.isInteracting = false;
+        Input.horizontal = 1;
+        for (int i = 0; i < 30; i++) Engine.Frame(1f / 30);
+        Assert.Equal(3, body.velocity.x);
     }
 
     [Fact]

@@ -242,7 +242,12 @@ public class RuleTests : GameTest
         State = S.mPartyIntroRepeat;
         party.charlesQuest = true;
         party.juniorQuest = false;
+        Get<NpcInteract>("Charles").cPartyQuestEnd = new[] { "[Charles cPartyQuestEnd]", "[Charles cPartyQuestEnd 2]" };
         Assert.Equal("[Charles cPartyQuestEnd]", Talk("Charles"));
+        // The next click goes on in the lines the talk opened with, not in the state's.
+        Assert.Equal("[Charles cPartyQuestEnd 2]", Line);
+        Engine.Wait(0.5f);
+        Engine.Click();
         Assert.Equal(S.mPartyIntroRepeat, State);
         Assert.Equal("[Junior jPartyQuest]", Talk("Junior"));
         Assert.Equal(S.jPartyQuestRepeat, State);
