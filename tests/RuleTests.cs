@@ -246,8 +246,7 @@ public class RuleTests : GameTest
         Assert.Equal("[Charles cPartyQuestEnd]", Talk("Charles"));
         // The next click goes on in the lines the talk opened with, not in the state's.
         Assert.Equal("[Charles cPartyQuestEnd 2]", Line);
-        Engine.Wait(0.5f);
-        Engine.Click();
+        Dismiss();
         Assert.Equal(S.mPartyIntroRepeat, State);
         Assert.Equal("[Junior jPartyQuest]", Talk("Junior"));
         Assert.Equal(S.jPartyQuestRepeat, State);
