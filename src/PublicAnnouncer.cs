@@ -24,8 +24,7 @@ public class PublicAnnouncer : MonoBehaviour
     {
         if (collision.tag == "Player")
         {
-            // announcerState == 0 is bossIntro, the first enum value.
-            if (gameState.missionState == GameState.MissionState.jQuestEnd && announcerState == 0)
+            if (gameState.missionState == GameState.MissionState.jQuestEnd && announcerState == AnnouncerState.bossIntro)
             {
                 // The state changes first, so the same trigger cannot fire again on re-entry.
                 gameState.missionState = GameState.MissionState.bIntro;
