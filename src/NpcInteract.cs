@@ -874,29 +874,29 @@ public class NpcInteract : MonoBehaviour
             GameObject.FindWithTag("LevelManager").GetComponent<Interacting>().PlayerCutscene(true, "The Boss handed you documents for Margaret... Better handle them with care!", 0);
             GameObject.FindWithTag("LevelManager").GetComponent<Interacting>().PlayerCutscene(false, "19", 2);
             // Set charles/junior/dolores in busy version
-            GameObject charlesTemp = GameObject.FindWithTag("Charles");
-            charlesTemp.GetComponent<SpriteRenderer>().enabled = false;
-            charlesTemp.GetComponent<BoxCollider2D>().enabled = false;
+            GameObject charles = GameObject.FindWithTag("Charles");
+            charles.GetComponent<SpriteRenderer>().enabled = false;
+            charles.GetComponent<BoxCollider2D>().enabled = false;
 
-            GameObject juniorTemp = GameObject.FindWithTag("Junior");
-            juniorTemp.GetComponent<SpriteRenderer>().enabled = false;
-            juniorTemp.GetComponent<BoxCollider2D>().enabled = false;
+            GameObject junior = GameObject.FindWithTag("Junior");
+            junior.GetComponent<SpriteRenderer>().enabled = false;
+            junior.GetComponent<BoxCollider2D>().enabled = false;
 
-            GameObject doloresTemp = GameObject.FindWithTag("Dolores");
-            doloresTemp.GetComponent<SpriteRenderer>().enabled = false;
-            doloresTemp.GetComponent<BoxCollider2D>().enabled = false;
+            GameObject dolores = GameObject.FindWithTag("Dolores");
+            dolores.GetComponent<SpriteRenderer>().enabled = false;
+            dolores.GetComponent<BoxCollider2D>().enabled = false;
 
-            GameObject charlesTemp2 = GameObject.Find("CharlesBusy");
-            charlesTemp2.GetComponent<SpriteRenderer>().enabled = true;
-            charlesTemp2.GetComponent<BoxCollider2D>().enabled = true;
+            GameObject charlesBusy = GameObject.Find("CharlesBusy");
+            charlesBusy.GetComponent<SpriteRenderer>().enabled = true;
+            charlesBusy.GetComponent<BoxCollider2D>().enabled = true;
 
-            GameObject juniorTemp2 = GameObject.Find("JuniorBusy");
-            juniorTemp2.GetComponent<SpriteRenderer>().enabled = true;
-            juniorTemp2.GetComponent<BoxCollider2D>().enabled = true;
+            GameObject juniorBusy = GameObject.Find("JuniorBusy");
+            juniorBusy.GetComponent<SpriteRenderer>().enabled = true;
+            juniorBusy.GetComponent<BoxCollider2D>().enabled = true;
 
-            GameObject doloresTemp2 = GameObject.Find("DoloresBusy");
-            doloresTemp2.GetComponent<SpriteRenderer>().enabled = true;
-            doloresTemp2.GetComponent<BoxCollider2D>().enabled = true;
+            GameObject doloresBusy = GameObject.Find("DoloresBusy");
+            doloresBusy.GetComponent<SpriteRenderer>().enabled = true;
+            doloresBusy.GetComponent<BoxCollider2D>().enabled = true;
         }
         else if (gameState.missionState == GameState.MissionState.mDocuments && npcName == NpcName.margaret)
         {
